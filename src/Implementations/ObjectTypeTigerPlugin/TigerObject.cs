@@ -234,13 +234,13 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 string localizedResourcePath = "";
                 OrderCodeVersionInfo config = ConPackUtilities.GetOrderCodeVersionInfo(nso);
                 if (config != null)
-                    localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), ConPackUtilities.GetLanguage(nso));
+                    localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), ConPackUtilities.GetLanguage(nso));
                 
                 if (!Directory.Exists(localizedResourcePath))
                 {
                     new DRAVEVIO.PCM.Utility.Exceptions.PCMToolMessage(resourceManager.GetString("languageNotSupported") + ": " + ConPackUtilities.GetLanguage(nso) + ". " + resourceManager.GetString("defaulting"), DRAVEVIO.PCM.Utility.Logging.Category.WARNING, "", nso.Caption);
                     if (config != null)
-                        localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), "EN");
+                        localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), "EN");
                 }
 
                 localizedResourcePath = Path.Combine(localizedResourcePath, ConPackUtilities.GetStandard(nso));

@@ -8,8 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using DRAVEVIO.PCM.Data;
 using DRAVEVIO.PCM.Data.EnumTypes;
-using DRAVEVIO.PCM.Data.PCM;
-using DRAVEVIO.PCM.Entities;
 using DRAVEVIO.PCM.PCMInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.CMTInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Communication;
@@ -32,19 +30,16 @@ using DRAVEVIO.PCM.PCMInterfaces.Tools.SMTInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Tools.SMTInterfaces.SMTCapability;
 using DRAVEVIO.PCM.PCMConfigurationWizard;
 using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.CRW;
-using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.NavigatorStructureObject;
-using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.SMT;
 using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.SCL;
 
 using DRAVEVIO.PCM.Tools.ACTInterfaces;
 using DRAVEVIO.PCM.Tools.ICMInterfaces;
 using DRAVEVIO.PCM.Tools.LCT;
-using DRAVEVIO.PCM.Tools.LCTInterfaces;
 using DRAVEVIO.PCM.Utility.Exceptions;
 using DRAVEVIO.PCM.Utility.Logging;
-using LCTData;
 
 using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.ConPackUtilities;
+using ConPackUtilities = DRAVEVIO.PCM.ObjectTypes.FI.Tiger.ConPackUtilities;
 using DRAVEVIO.PCM.ObjectTypes.FI.Tiger.IEDUM;
 using DRAVEVIO.PCM.ObjectTypes.FI.Tiger;
 namespace DRAVEVIO.PCM.ObjectTypes.FI

@@ -56,10 +56,11 @@ namespace Tests
         }
 
         [Fact]
-        public void A_language_with_no_folder_falls_back_to_EN_with_a_warning()
+        public void A_language_or_standard_with_no_folder_falls_back_to_EN_IEC_with_a_warning()
         {
             ProjectTree project = new ProjectTree();
             project.Ied.Dso.SetPropertyValue("Language", "FI");
+            project.Ied.Dso.SetPropertyValue("Standard", "ANSI");
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
@@ -72,6 +73,7 @@ namespace Tests
                 Console.SetOut(console);
             }
             Assert.Contains("WARNING: Instance1: Language not supported: FI.", output.ToString());
+            Assert.Contains("WARNING: Instance1: Standard not supported: ANSI.", output.ToString());
         }
 
         [Fact]

@@ -246,7 +246,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 localizedResourcePath = Path.Combine(localizedResourcePath, ConPackUtilities.GetStandard(nso));
                 if (!Directory.Exists(localizedResourcePath))
                 {
-                    new DRAVEVIO.PCM.Utility.Exceptions.PCMToolMessage(resourceManager.GetString("standardNotSupported") + ": " + ConPackUtilities.GetLanguage(nso) + ". " + resourceManager.GetString("defaulting"), DRAVEVIO.PCM.Utility.Logging.Category.WARNING, "", nso.Caption);
+                    new DRAVEVIO.PCM.Utility.Exceptions.PCMToolMessage(resourceManager.GetString("standardNotSupported") + ": " + ConPackUtilities.GetStandard(nso) + ". " + resourceManager.GetString("defaulting"), DRAVEVIO.PCM.Utility.Logging.Category.WARNING, "", nso.Caption);
                     localizedResourcePath = Path.Combine(Directory.GetParent(localizedResourcePath).FullName, "IEC");
                 }
                 

@@ -83,10 +83,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
 
         private int GetNumberOfSettingGroups(IPCMNavigatorStructureObject nso)
         {
-            IPCMNavigatorStructureObject iedNso = GetParentIEDNso(nso);
-            if (iedNso.Dso.HasProperty("NumberOfSettingGroups") && iedNso.Dso.GetPropertyValue("NumberOfSettingGroups") != null)
-                return Convert.ToInt32(iedNso.Dso.GetPropertyValue("NumberOfSettingGroups"));
-            return DEFAULT_NUMBER_OF_SETTING_GROUPS;
+            return int.Parse(ConPackUtilities.GetIEDProperty(nso, "NumberOfSettingGroups", DEFAULT_NUMBER_OF_SETTING_GROUPS.ToString()));
         }
 
         /// <summary>

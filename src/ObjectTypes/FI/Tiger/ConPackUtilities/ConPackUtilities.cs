@@ -95,7 +95,10 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger.ConPackUtilities
             TigerObject.GetParentIEDNso(nso).Dso.SetPropertyValue("CRWOngoing", value);
         }
 
-        private static string GetIEDProperty(IPCMNavigatorStructureObject nso, string name, string defaultValue)
+        /// <summary>
+        /// A property of the nso's IED as text, or the default when the IED has none.
+        /// </summary>
+        internal static string GetIEDProperty(IPCMNavigatorStructureObject nso, string name, string defaultValue)
         {
             IPCMNavigatorStructureObject iedNso = TigerObject.GetParentIEDNso(nso);
             if (iedNso == null || !iedNso.Dso.HasProperty(name) || iedNso.Dso.GetPropertyValue(name) == null)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using DRAVEVIO.PCM.ObjectTypes.FI.PST;
+using DRAVEVIO.PCM.PCMInterfaces;
 using DRAVEVIO.PCM.PCMInterfaces.Data.ParameterDataServer;
 using Xunit;
 
@@ -84,6 +85,19 @@ namespace Tests
 
             Assert.Null(project.Tiger.GetParametersUsingGuid(project.Function));
             Assert.Null(noFunctionID.Tiger.GetParametersUsingGuid(noFunctionID.Instance));
+        }
+
+        [Fact]
+        public void An_IED_without_a_connectivity_package_revision_has_no_parameters_and_no_SCL_type_data()
+        {
+            ProjectTree project = new ProjectTree();
+            NavigatorStructureObject ied = new NavigatorStructureObject(project.Kernel, "REM615_2", project.Tiger, project.Root);
+            NavigatorStructureObject function = new NavigatorStructureObject(project.Kernel, "Function", project.Function.PCMObjectType, ied);
+            NavigatorStructureObject instance = new NavigatorStructureObject(project.Kernel, "Instance1", project.Instance.PCMObjectType, function);
+            instance.Dso.SetPropertyValue("FunctionID", ProjectTree.OvercurrentFunctionID);
+
+            Assert.Null(project.Tiger.GetParametersUsingGuid(instance));
+            Assert.Null(project.Tiger.GetSCLTypeData(ied));
         }
     }
 }

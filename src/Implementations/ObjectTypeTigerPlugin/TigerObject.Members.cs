@@ -104,6 +104,8 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 ad_type_data_documents = new Dictionary<Guid, XmlDocument>();
 
             string adFilePath = ConPackUtilities.GetADFilePath(nso);
+            if (adFilePath == null)
+                return null;
             if (!ad_documents.ContainsKey(nso.GuidValue) || ad_documents[nso.GuidValue] == null)
                 ad_documents[nso.GuidValue] = LoadDocument(adFilePath);
             if (!ad_type_data_documents.ContainsKey(nso.GuidValue) || ad_type_data_documents[nso.GuidValue] == null)

@@ -54,12 +54,16 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI.Tiger.ConPackUtilities
         }
 
         /// <summary>
-        /// The application description: &lt;description dir&gt;/&lt;version&gt;/&lt;IED object type&gt;_AD.xml
+        /// The application description: &lt;description dir&gt;/&lt;version&gt;/&lt;IED object type&gt;_AD.xml,
+        /// or null when the IED has no connectivity package version.
         /// </summary>
         public static string GetADFilePath(IPCMNavigatorStructureObject nso)
         {
             IPCMNavigatorStructureObject iedNso = TigerObject.GetParentIEDNso(nso);
-            return Path.Combine(Path.Combine(GetDescriptionFileDirectory(nso), GetOrderCodeVersionInfo(nso).ConPack_Version), iedNso.PCMObjectType.Name + "_AD.xml");
+            OrderCodeVersionInfo info = GetOrderCodeVersionInfo(nso);
+            if (info == null)
+                return null;
+            return Path.Combine(Path.Combine(GetDescriptionFileDirectory(nso), info.ConPack_Version), iedNso.PCMObjectType.Name + "_AD.xml");
         }
 
         /// <summary>

@@ -232,15 +232,15 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 string path = "";
                 path = ConPackUtilities.GetADFilePath(nso);
                 string localizedResourcePath = "";
-                OrderCodeVersionInfo config = ConPackUtilities.GetOrderCodeVersionInfo(nso);
-                if (config != null)
-                    localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), ConPackUtilities.GetLanguage(nso));
+                OrderCodeVersionInfo ocvInfo = ConPackUtilities.GetOrderCodeVersionInfo(nso);
+                if (ocvInfo != null)
+                    localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), ocvInfo.ConPack_Version), "Language Support"), ConPackUtilities.GetLanguage(nso));
                 
                 if (!Directory.Exists(localizedResourcePath))
                 {
                     new DRAVEVIO.PCM.Utility.Exceptions.PCMToolMessage(resourceManager.GetString("languageNotSupported") + ": " + ConPackUtilities.GetLanguage(nso) + ". " + resourceManager.GetString("defaulting"), DRAVEVIO.PCM.Utility.Logging.Category.WARNING, "", nso.Caption);
-                    if (config != null)
-                        localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), config.ConPack_Version), "Language Support"), "EN");
+                    if (ocvInfo != null)
+                        localizedResourcePath = Path.Combine(Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(nso), ocvInfo.ConPack_Version), "Language Support"), "EN");
                 }
 
                 localizedResourcePath = Path.Combine(localizedResourcePath, ConPackUtilities.GetStandard(nso));
@@ -364,12 +364,12 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                                     {
                                         string cases = "0";
                                         cases = x.GetAttribute("cases");
-                                        string findEndMarker = x.ReadOuterXml();
+                                        string parameterXml = x.ReadOuterXml();
                                         noNeedToRead = true;
                                         output = "";
-                                        findEndMarker = findEndMarker.Replace("unit=\"°C\"", "unit=\"°C\" unitConversion=\"absolutetemperature\"");
+                                        parameterXml = parameterXml.Replace("unit=\"°C\"", "unit=\"°C\" unitConversion=\"absolutetemperature\"");
                                         PST.ParameterData pd = null;
-                                        pd = new PST.ParameterData(cases, findEndMarker,r, nso);
+                                        pd = new PST.ParameterData(cases, parameterXml,r, nso);
                                         PST.ParameterData pd2 = null;
                                         pd.IEC61850Name = pd.NativeName;
                                         if (IsIPAddress(pd.NativeName))
@@ -382,7 +382,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                                             for (int i = 1; i < SGCount + 1; ++i)
                                             {
                                                 pd2 = null;
-                                                output = findEndMarker.Replace(pd.NativeName, pd.NativeName + "_SG_" + i);
+                                                output = parameterXml.Replace(pd.NativeName, pd.NativeName + "_SG_" + i);
                                                 int f = 0;
                                                 while ((f = output.IndexOf("dataCategory=", f)) != -1)
                                                 {

@@ -79,8 +79,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 }
 
 
-                OptionSetConfiguration configStem = null;
-                configStem = ConPackUtilities.OrderNumber.GetConfiguration_of_OrderCode(e.Nso, ConPackUtilities.OrderNumber.Get());
+                OptionSetConfiguration configStem = ConPackUtilities.OrderNumber.GetConfiguration_of_OrderCode(e.Nso, ConPackUtilities.OrderNumber.Get());
                 string df = Path.Combine(Path.Combine(ConPackUtilities.GetDescriptionFileDirectory(e.Nso), ConPackUtilities.GetOrderCodeVersionInfo(e.Nso).ConPack_Version), configStem.LayoutFile) + "_saved.xml";
 
                 SaveFileDialog saveFileDialog = new SaveFileDialog();
@@ -171,8 +170,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                     if (iedNso.Dso.HasProperty("ConPackRevision")) conpackver = int.Parse(iedNso.Dso.GetPropertyValue("ConPackRevision").ToString().Split('.')[0]);
                     try
                     {
-                        DateTime readingStartTime;
-                        readingStartTime = DateTime.Now;
+                        DateTime readingStartTime = DateTime.Now;
                         if (functionID.Contains("-"))
                         {
                             if (string.Compare(functionID, "fcd50ad1-0a9a-45da-b1fb-d5cb8e45c77b", StringComparison.InvariantCultureIgnoreCase) == 0)
@@ -229,8 +227,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                 if (string.IsNullOrEmpty(functionID))
                     return null;
 
-                string path = "";
-                path = ConPackUtilities.GetADFilePath(nso);
+                string path = ConPackUtilities.GetADFilePath(nso);
                 string localizedResourcePath = "";
                 OrderCodeVersionInfo ocvInfo = ConPackUtilities.GetOrderCodeVersionInfo(nso);
                 if (ocvInfo != null)
@@ -275,8 +272,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                     List<IParameterTypeData> parameters = new List<IParameterTypeData>();
                     if (r != null)
                     {
-                        DateTime start;
-                        start = DateTime.Now;
+                        DateTime start = DateTime.Now;
                         while (x.Read())
                         {
                             parameterLooperCount++;
@@ -362,14 +358,12 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                                     }
                                     if (x.Prefix.Equals("commonSA") && x.LocalName.Equals("Parameter") && x.NodeType != XmlNodeType.EndElement)
                                     {
-                                        string cases = "0";
-                                        cases = x.GetAttribute("cases");
+                                        string cases = x.GetAttribute("cases");
                                         string parameterXml = x.ReadOuterXml();
                                         noNeedToRead = true;
                                         output = "";
                                         parameterXml = parameterXml.Replace("unit=\"°C\"", "unit=\"°C\" unitConversion=\"absolutetemperature\"");
-                                        PST.ParameterData pd = null;
-                                        pd = new PST.ParameterData(cases, parameterXml,r, nso);
+                                        PST.ParameterData pd = new PST.ParameterData(cases, parameterXml,r, nso);
                                         PST.ParameterData pd2 = null;
                                         pd.IEC61850Name = pd.NativeName;
                                         if (IsIPAddress(pd.NativeName))
@@ -389,8 +383,7 @@ namespace DRAVEVIO.PCM.ObjectTypes.FI
                                                     output = output.Insert(f, "groupNumber=\"" + i + "\" ");
                                                     f += "dataCategory=".Length + 1 + "groupNumber=".Length + 1;
                                                 }
-                                                DateTime startTime;
-                                                startTime = DateTime.Now;
+                                                DateTime startTime = DateTime.Now;
                                                 pd2 = new PST.ParameterData(cases, output, r, nso);
                                                 elapsedTicks = DateTime.Now.Ticks;
                                                 elapsedTicks -= startTime.Ticks;

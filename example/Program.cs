@@ -11,7 +11,7 @@ namespace Example
 {
     /// <summary>
     /// Does PCM600's part: builds a project with one REM615 IED, loads the object type with the
-    /// kernel, opens the project and prints the result of each job. With a verb's caption as its
+    /// kernel, opens the project and prints the result of each call. With a verb's caption as its
     /// argument, it runs that verb of the IED instead.
     /// </summary>
     public static class Program
